@@ -2,7 +2,7 @@ using log4net;
 
 using Spotfire.Dxp.Application;
 using Spotfire.Dxp.Application.Extension;
-using Spotfire.Dxp.Application.Extension.AddIn;
+using static Spotfire.Dxp.Application.Extension.AddIn;
 
 using System;
 using System.Diagnostics;
