@@ -40,8 +40,7 @@ public static class Program
         Property("scriptPropertyName").Value = File.ReadAllText(args[1]);
         Property("scriptParametersPropertyName").Value = args.Length > 2 ? args[2] : "{}";
         tools.Single(t => t.GetType().FullName == context["executeTool"]).Execute(app);
-        Console.WriteLine("Return: " + Property("returnPropertyName").Value);
-        Console.WriteLine("Last error: " + Property("lastErrorPropertyName").Value);
+        Console.WriteLine($"Return: {Property("returnPropertyName").Value}\nLast error: {Property("lastErrorPropertyName").Value}");
         tools.Single(t => t.GetType().FullName == context["saveTool"]).Execute(app);
     }
 }

@@ -1,8 +1,7 @@
 namespace ClientAutomationCommon.Core
 {
     /// <summary>
-    /// The custom menu's name, the names of the document properties that drive the automation,
-    /// and the documentation's address (a placeholder: the real one is not known here).
+    /// Menu and property names; the documentation's address is a placeholder.
     /// </summary>
     public static class ApplicationContext
     {

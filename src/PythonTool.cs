@@ -9,8 +9,8 @@ using System.Web.Script.Serialization;
 namespace ClientAutomationCommon.Core
 {
     /// <summary>
-    /// Hidden tool that runs the script property's text with the parameters property's JSON object (none
-    /// where it is empty) as its arguments, and keeps a failure's message in the last-error property.
+    /// Hidden tool that runs the script property with the parameters property's JSON as arguments,
+    /// keeping a failure's message in the last-error property.
     /// </summary>
     public class PythonTool : CustomTool<AnalysisApplication>
     {

@@ -32,11 +32,6 @@ namespace Spotfire.Dxp.Application
 
         public void Save()
         {
-            if (file == null)
-            {
-                throw new InvalidOperationException("The analysis has no file");
-            }
-
             File.WriteAllLines(file, Document.Data.Properties.All.Values.Select(p => p.Name + "=" + p.Value));
         }
     }
