@@ -17,20 +17,20 @@ using static ClientAutomationCommon.Core.ApplicationContext;
 namespace Tests
 {
     /// <summary>
-    /// One test a job, through the tools as the add-in registers them, on a new analysis.
+    /// One test a job, then the rules that they rest on.
     /// </summary>
-    public class JobTests
+    public class AddInTests
     {
         private readonly List<CustomTool<AnalysisApplication>> tools = new ClientAutomationAddIn().Load().Tools;
 
-        private readonly string file = Path.GetTempFileName();
+        private static readonly string file = Path.GetTempFileName();
 
-        private readonly AnalysisApplication app;
+        private readonly AnalysisApplication app = new AnalysisApplication(file);
 
-        public JobTests()
+        public AddInTests()
         {
-            app = new AnalysisApplication(file);
             app.OpenNew();
+            Tool<InitializeRequiredPropertiesTool>().ExecuteAndPrompt(app);
         }
 
         private CustomTool<AnalysisApplication> Tool<T>()
@@ -64,10 +64,8 @@ namespace Tests
         }
 
         [Fact]
-        public void InitializeCreatesAndDescribesTheProperties()
+        public void InitializeThroughPromptingCreatesAndDescribesTheProperties()
         {
-            Tool<InitializeRequiredPropertiesTool>().Execute(app);
-
             Assert.Equal(new[] { "", "", "{}", "" }, new[] { ScriptPropertyName, ParameterPropertyName, ReturnPropertyName, LastErrorPropertyName }.Select(n => Property(n).Value));
             var context = new JavaScriptSerializer().Deserialize<Dictionary<string, string>>((string)Property(ApplicationContextPropertyName).Value);
             Assert.Equal(new[] { typeof(PythonTool).FullName, typeof(SaveTool).FullName, ScriptPropertyName, ParameterPropertyName, LastErrorPropertyName, ReturnPropertyName, MenuName }, context.Values);
@@ -76,7 +74,6 @@ namespace Tests
         [Fact]
         public void PythonToolRunsTheScriptWithItsParameters()
         {
-            Tool<InitializeRequiredPropertiesTool>().Execute(app);
             Property(ScriptPropertyName).Value = "from Spotfire.Dxp.Data import DataPropertyClass as C\n"
                 + $"Document.Data.Properties.TryGetProperty(C.Document, '{ReturnPropertyName}')[1].Value = str(a + b)";
             Property(ParameterPropertyName).Value = "{\"a\": 2, \"b\": 3}";
@@ -89,11 +86,42 @@ namespace Tests
         [Fact]
         public void SaveToolWritesTheDocumentProperties()
         {
-            Tool<InitializeRequiredPropertiesTool>().Execute(app);
-
             Tool<SaveTool>().Execute(app);
 
             Assert.Contains(ReturnPropertyName + "={}", File.ReadAllLines(file));
+        }
+
+        [Fact]
+        public void RegisteringDocumentationAgainKeepsTheFirst()
+        {
+            var registrar = new ClientAutomationAddIn().Load();
+            DocumentationTool.RegisterTool(registrar);
+            Assert.Single(registrar.Tools.OfType<DocumentationTool>());
+        }
+
+        [Fact]
+        public void InitializeKeepsValuesButRewritesTheContext()
+        {
+            Property(ScriptPropertyName).Value = "x";
+            Property(ApplicationContextPropertyName).Value = "";
+
+            Tool<InitializeRequiredPropertiesTool>().Execute(app);
+            Tool<InitializeRequiredPropertiesTool>().Execute(new AnalysisApplication());
+
+            Assert.Equal("x", Property(ScriptPropertyName).Value);
+            Assert.NotEqual("", Property(ApplicationContextPropertyName).Value);
+        }
+
+        [Fact]
+        public void PythonToolKeepsAFailureUntilARunSucceeds()
+        {
+            Property(ScriptPropertyName).Value = "raise ValueError('bad')";
+            Tool<PythonTool>().Execute(app);
+            Assert.Equal("bad", Property(LastErrorPropertyName).Value);
+
+            Property(ScriptPropertyName).Value = "";
+            Tool<PythonTool>().Execute(app);
+            Assert.Equal("", Property(LastErrorPropertyName).Value);
         }
     }
 }
