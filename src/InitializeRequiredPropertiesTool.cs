@@ -56,7 +56,7 @@ namespace ClientAutomationCommon.Core
 
                 var serializer = new JavaScriptSerializer();
 
-                var context2 = new Dictionary<string, string>
+                var applicationContext = new Dictionary<string, string>
                 {
                     { "executeTool", typeof(PythonTool).FullName },
                     { "saveTool", typeof(SaveTool).FullName },
@@ -69,7 +69,7 @@ namespace ClientAutomationCommon.Core
 
                 // The context description is always rewritten, so it reflects the current tool
                 // types and property names even in documents saved earlier.
-                CreateMissingProperty(context, ApplicationContext.ApplicationContextPropertyName, serializer.Serialize(context2), true);
+                CreateMissingProperty(context, ApplicationContext.ApplicationContextPropertyName, serializer.Serialize(applicationContext), true);
             }
         }
 
@@ -79,9 +79,9 @@ namespace ClientAutomationCommon.Core
         /// </summary>
         protected virtual void CreateMissingProperty(AnalysisApplication analysisApplication, string propertyName, string defaultValue = "", bool forceReplace = false)
         {
-            var property = analysisApplication.Document.Data.Properties;
+            var properties = analysisApplication.Document.Data.Properties;
 
-            if (property.TryGetProperty(DataPropertyClass.Document, propertyName, out DataProperty requiredProperty))
+            if (properties.TryGetProperty(DataPropertyClass.Document, propertyName, out DataProperty requiredProperty))
             {
                 if (forceReplace)
                 {
@@ -93,7 +93,7 @@ namespace ClientAutomationCommon.Core
 
             requiredProperty = DataProperty.CreateCustomPrototype(propertyName, DataType.String, DataPropertyAttributes.IsPersistent | DataPropertyAttributes.IsVisible);
             requiredProperty.Value = defaultValue;
-            property.AddProperty(DataPropertyClass.Document, requiredProperty);
+            properties.AddProperty(DataPropertyClass.Document, requiredProperty);
         }
     }
 }
