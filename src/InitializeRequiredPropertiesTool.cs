@@ -54,8 +54,6 @@ namespace ClientAutomationCommon.Core
                 CreateMissingProperty(context, ApplicationContext.ReturnPropertyName, "{}");
                 CreateMissingProperty(context, ApplicationContext.LastErrorPropertyName);
 
-                var serializer = new JavaScriptSerializer();
-
                 var applicationContext = new Dictionary<string, string>
                 {
                     { "executeTool", typeof(PythonTool).FullName },
@@ -69,7 +67,7 @@ namespace ClientAutomationCommon.Core
 
                 // The context description is always rewritten, so it reflects the current tool
                 // types and property names even in documents saved earlier.
-                CreateMissingProperty(context, ApplicationContext.ApplicationContextPropertyName, serializer.Serialize(applicationContext), true);
+                CreateMissingProperty(context, ApplicationContext.ApplicationContextPropertyName, new JavaScriptSerializer().Serialize(applicationContext), true);
             }
         }
 
