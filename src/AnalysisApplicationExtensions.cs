@@ -35,9 +35,9 @@ namespace ClientAutomationCommon.Core
 
             var settings = new DocumentOpenSettings { AutoConfigure = true, AutoCreateFilters = true };
 
-            var func = (Func<Spotfire.Dxp.Data.DataSource, DocumentOpenSettings, bool>)methodInfo.CreateDelegate(typeof(Func<Spotfire.Dxp.Data.DataSource, DocumentOpenSettings, bool>), app);
+            var open = (Func<Spotfire.Dxp.Data.DataSource, DocumentOpenSettings, bool>)methodInfo.CreateDelegate(typeof(Func<Spotfire.Dxp.Data.DataSource, DocumentOpenSettings, bool>), app);
 
-            var opened = func(dummy, settings);
+            var opened = open(dummy, settings);
 
             // Tables are only cleared when Open reported success, leaving an empty analysis.
             if (opened && app.Document?.Data?.Tables != null)
