@@ -17,7 +17,7 @@ using static ClientAutomationCommon.Core.ApplicationContext;
 namespace Tests
 {
     /// <summary>
-    /// One test a job, then the rules that they rest on.
+    /// Opening a new analysis and each tool, then the rules that they rest on.
     /// </summary>
     public class AddInTests
     {
